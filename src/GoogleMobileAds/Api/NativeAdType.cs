@@ -1,0 +1,12 @@
+namespace GoogleMobileAds.Api {
+    /// <summary>
+    /// Enumerate native ad custom template id types.
+    /// </summary>
+    public enum NativeAdType
+    {
+        /// <summary>
+        /// User defined template id.
+        /// </summary>
+        CustomTemplate,
+    }
+}

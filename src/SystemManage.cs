@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Start is empty, so this component does nothing when it starts.
+/// </summary>
+public class SystemManage : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}
