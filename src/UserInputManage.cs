@@ -359,6 +359,7 @@ public class UserInputManage : Singleton<UserInputManage>
         {
             var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData() as KillerSudokuSaveData;
             data.UnStopModel = model;
+            data.KillerSudokuPuzzleId = model.KillerPuzzleID;
             data.Save();
 
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The number buttons' button.
+/// </summary>
+public class ButtonEx : UnityEngine.UI.Button
+{
+}

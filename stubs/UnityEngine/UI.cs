@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.UI (not Unity's code): the UI components the game's scripts call.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        Material ownMaterial;
+        public Color color { get; set; } = Color.white;
+        /// <summary>Without a material of its own, a graphic draws with a shared default one.</summary>
+        public Material material { get => ownMaterial ?? (ownMaterial = new Material()); set => ownMaterial = value; }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+    }
+}
