@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +21,23 @@ public abstract class GameTest : IDisposable
 
     /// <summary>A new run of the game on the same saved data.</summary>
     protected void Restart() => Host = new GameHost(0.05f);
+
+    /// <summary>The solution of a database puzzle: kind is classic or killer.</summary>
+    protected static string Solution(string kind, int id) =>
+        JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText("data/solutions.json"))[kind][id.ToString()];
+
+    /// <summary>Types the digits into each cell that is not a given and does not hold them already; returns the last screen.</summary>
+    protected string Fill(string digits, string current = null)
+    {
+        var screen = "";
+        for (int i = 0; i < 81; i++)
+        {
+            if (SodokuModel.Model.QuestionNumMat[i / 9, i % 9] != 0 || current?[i] == digits[i]) continue;
+            Host.Run($"select {i / 9} {i % 9}");
+            screen = Host.Run("input " + digits[i]);
+        }
+        return screen;
+    }
 
     public void Dispose()
     {
