@@ -81,7 +81,7 @@ public class KillerSudokuTests : GameTest
     }
 
     [Fact]
-    public void BackAndQuitSaveTheBoardForTheNextStart()
+    public void QuitAndBackSaveTheBoardForTheNextStart()
     {
         Host.Run("scene KillerSudoku");
         var id = SodokuModel.Model.KillerPuzzleID;
@@ -91,7 +91,9 @@ public class KillerSudokuTests : GameTest
         Host.Run("select 8 8");
         Host.Run("input 2");
         Host.Run("input 6");
-        Assert.Contains("== Menu ==", Host.Run("back"));
+        Host.Run("quit");
+        Assert.Equal(id, PlayerPrefHelper<KillerSudokuSaveData>.GetData().KillerSudokuPuzzleId);
+        Restart();
         var screen = Host.Run("scene KillerSudoku");
         Assert.Equal(id, SodokuModel.Model.KillerPuzzleID);
         Assert.Equal(". . . 4 . . . . .", screen.Split('\n')[3]);
@@ -99,8 +101,7 @@ public class KillerSudokuTests : GameTest
 
         Host.Run("select 8 8");
         Host.Run("input 9");
-        Host.Run("quit");
-        Restart();
+        Assert.Contains("== Menu ==", Host.Run("back"));
         screen = Host.Run("scene KillerSudoku");
         Assert.Equal(id, SodokuModel.Model.KillerPuzzleID);
         Assert.Equal(". . . 4 . . . . .", screen.Split('\n')[3]);

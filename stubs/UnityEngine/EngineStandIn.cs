@@ -42,7 +42,11 @@ namespace UnityEngine
             StartPending();
             foreach (var b in Live()) Send(b, "FixedUpdate");
             foreach (var b in Live()) Send(b, "Update");
-            foreach (var b in Live()) foreach (var c in b.coroutines.ToList()) if (b.isActiveAndEnabled && !b.destroyed) c.Step();
+            foreach (var b in Live())
+            {
+                foreach (var c in b.coroutines.ToList()) if (b.isActiveAndEnabled && !b.destroyed) c.Step();
+                b.coroutines.RemoveAll(c => c.done);
+            }
             FrameEnded?.Invoke(seconds);
             Input.pressed.Clear();
             if (quitRequested)

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     {
         Material ownMaterial;
         public Color color { get; set; } = Color.white;
-        /// <summary>Without a material of its own, a graphic draws with a shared default one.</summary>
+        /// <summary>A graphic given no material gets an empty one of its own.</summary>
         public Material material { get => ownMaterial ?? (ownMaterial = new Material()); set => ownMaterial = value; }
     }
 
