@@ -81,7 +81,8 @@ public class GameHost
             case "same": Find<KillerSudoku>().ChangePuzzle(false); break;
             case "easier": Find<KillerSudoku>().ChangePuzzleMoreEasy(); break;
             case "back":
-                if (Find<KillerSudoku>() != null) Find<KillerSudoku>().BackMenu();
+                var killer = Find<KillerSudoku>();
+                if (killer != null) killer.BackMenu();
                 else if (maker != null) maker.SaveAndBackToMenu("menu");
                 else input.SaveAndBackToMenu("menu");
                 break;
@@ -147,7 +148,10 @@ public class GameHost
             screen.AppendLine($"buttons: {string.Join(" ", lit)}; pen: {(pen.Pen.color.Equals(pen.MarkModePenColor) ? "notes" : "numbers")}");
         }
         foreach (var icon in UnityEngine.Object.FindObjectsOfType<UIScale>())
-            screen.AppendLine($"needSolveIcon: cell {icon.GetComponentInParent<GridItem>().Row} {icon.GetComponentInParent<GridItem>().Column}, scale {icon.transform.localScale.x:0.00}");
+        {
+            var cell = icon.GetComponentInParent<GridItem>();
+            screen.AppendLine($"needSolveIcon: cell {cell.Row} {cell.Column}, scale {icon.transform.localScale.x:0.00}");
+        }
         foreach (var panel in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.transform.parent?.name == "Tips"))
             screen.AppendLine($"{panel.name}: circle {panel.material.GetVector("_CenterPos")} lines {panel.material.GetInt("_LineFlag")} others {panel.material.GetInt("_OtherCircleCount")}");
         var texts = UnityEngine.Object.FindObjectsOfType<TMP_Text>().Select(t => (t.gameObject, t.text))
