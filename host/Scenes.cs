@@ -155,7 +155,8 @@ public static class Scenes
         switcher.MarkModePenColor = Color.red;
         Make("SolveHelper").AddComponent<SolveHelper>().HelpText = Label("Help", null);
         Make("Timer").AddComponent<TimeCounter>();
-        Make("MenuBtnListener").AddComponent<MenuBtnListener>().FirstHideWindows = new[] { win };
+        // The listener's board branch saves through UserInputManage, which the maker does not have.
+        if (scene != "SudokuMaker") Make("MenuBtnListener").AddComponent<MenuBtnListener>().FirstHideWindows = new[] { win };
         // After the board, so that the board fills both languages' texts before one is hidden.
         Make("Language").AddComponent<LocalLanguageSetter>();
     }
