@@ -8,13 +8,14 @@ using UnityEngine.UI;
 public class GridInitial : Singleton<GridInitial>
 {
     /// <summary>
-    /// Restores the unfinished classic board, or takes a random puzzle of the saved difficulty.
+    /// Restores the unfinished classic board, or takes a random puzzle of the saved difficulty and restarts the timer.
     /// </summary>
     public virtual void Start()
     {
         var data = PlayerPrefHelper<SaveData>.GetData();
         var model = data.UnStopModel;
-        if (model == null)
+        var isNew = model == null || model.IsWin();
+        if (isNew)
         {
             var puzzle = AdventureManage.Db.GetRandomOnePuzzle(data.Difficulty);
             model = new SodokuModel();
@@ -24,6 +25,10 @@ public class GridInitial : Singleton<GridInitial>
         AdventureManage.Instance.CurrentPuzzle = AdventureManage.Db.GetPuzzle(model.PuzzleID);
         SodokuModel.Model = model;
         initial(model);
+        if (isNew)
+        {
+            Singleton<TimeCounter>.Instance.RestartCounter();
+        }
     }
 
     /// <summary>

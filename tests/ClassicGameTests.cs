@@ -46,24 +46,24 @@ public class ClassicGameTests : GameTest
     [Fact]
     public void WinRecordsThePlayAndShowsNewRecordOnlyWhenFaster()
     {
-        AdventureManage.Db.AddPlayHis(new PlayHis { PuzzleDiffcult = (int)DifficultyEnum.VeryEasy, UsedTime = 10000 });
+        AdventureManage.Db.AddPlayHis(new PlayHis { PuzzleDiffcult = (int)DifficultyEnum.VeryEasy, UsedTime = 20 });
         Host.Run("scene game");
+        Host.Run("wait 30");
         var screen = Fill(Solution("classic", SodokuModel.Model.PuzzleID));
-        Assert.Matches("WinTime: used time 00:\\d\\d   New Record!", screen);
+        Assert.Matches("WinTime: used time 00:3\\d", screen);
+        Assert.DoesNotContain("New Record", screen);
         Assert.Equal(2, PlayedGames());
+        Assert.Equal(20, AdventureManage.Db.GetPlayHisMinUsedTime(DifficultyEnum.VeryEasy).UsedTime);
+
+        // A won board is not restored: the next game is a new puzzle, timed from 0.
+        Host.Run("back");
+        Assert.Equal(".", Cell(Host.Run("scene game"), Blank()));
+        screen = Fill(Solution("classic", SodokuModel.Model.PuzzleID));
+        Assert.Matches("WinTime: used time 00:0\\d   New Record!", screen);
+        Assert.Equal(3, PlayedGames());
         var best = AdventureManage.Db.GetPlayHisMinUsedTime(DifficultyEnum.VeryEasy);
         Assert.Equal(SodokuModel.Model.PuzzleID, best.PuzzleID);
-        Assert.True(best.UsedTime < 100);
-
-        // The timer goes on from where it was, so this win is slower than the one just recorded.
-        Host.Run("back");
-        Host.Run("scene game");
-        Host.Run("wait 3");
-        screen = Host.Run("quickwin");
-        Assert.Contains("WinTime: used time", screen);
-        Assert.DoesNotContain("New Record", screen);
-        Assert.Equal(3, PlayedGames());
-        Assert.Equal(best.UsedTime, AdventureManage.Db.GetPlayHisMinUsedTime(DifficultyEnum.VeryEasy).UsedTime);
+        Assert.True(best.UsedTime < 10);
     }
 
     [Fact]
