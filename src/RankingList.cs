@@ -27,8 +27,8 @@ public class RankingList : MonoBehaviour
             }
             else
             {
-                // With no record the time shows as 00:00.
-                item.text = name + getStrTime(0);
+                // With no record the no-data text shows instead of a time.
+                item.text = name + getStrTime(int.MaxValue);
             }
         }
     }

@@ -165,22 +165,23 @@ public class UserInputManageSudokuMaker:Singleton<UserInputManageSudokuMaker>
             var img = actionBtn.GetComponentInChildren<Image>();
             img.color = Singleton<Styles>.Instance.InputBtnIsTouched;
         }
-        // A cleared cell is stored as 0, which is how QuestionNumMat marks an empty cell.
-        if(string.IsNullOrEmpty(value))
+        // A cleared cell, or one that holds notes, is stored as 0, which is how QuestionNumMat marks
+        // an empty cell; otherwise the entry is a single digit.
+        if(string.IsNullOrEmpty(value) || SodokuModel.Model.UserInputIsNoteMat[currentSelectGridItem.Row, currentSelectGridItem.Column])
         {
             value = "0";
         }
-        // The whole entry is parsed as a single number, so the string "37" is stored as 37.
         SodokuModel.Model.QuestionNumMat[currentSelectGridItem.Row, currentSelectGridItem.Column] = int.Parse(value);
     }
 
     public void ClearCurrentGridItem()
     {
         if (IsLockUserInput) return;
-        if (isQuestionItem()) return;
+        // Every digit in the maker sits in QuestionNumMat, so any selected cell can be cleared.
+        if (currentSelectGridItem == null) return;
         currentSelectGridItem.Clear();
-        // Only UserInputMat is cleared here; QuestionNumMat is left as it was.
         SodokuModel.Model.UserInputMat[currentSelectGridItem.Row, currentSelectGridItem.Column] = string.Empty;
+        SodokuModel.Model.QuestionNumMat[currentSelectGridItem.Row, currentSelectGridItem.Column] = 0;
 
         for (int i = 0; i < 9; i++)
         {

@@ -70,8 +70,8 @@ public class ClassicGameTests : GameTest
     public void RankingShowsTheBestTimeOfEachDifficulty()
     {
         var screen = Host.Run("ranking");
-        Assert.Contains("VeryEasy: VeryEasy 00:00", screen);
-        Assert.Contains("Extreme: Extreme 00:00", screen);
+        Assert.Contains("VeryEasy: VeryEasy   ( No Data )", screen);
+        Assert.Contains("Extreme: Extreme   ( No Data )", screen);
 
         AdventureManage.Db.AddPlayHis(new PlayHis { PuzzleDiffcult = (int)DifficultyEnum.Normal, UsedTime = 200 });
         AdventureManage.Db.AddPlayHis(new PlayHis { PuzzleDiffcult = (int)DifficultyEnum.Normal, UsedTime = 125 });
@@ -81,7 +81,7 @@ public class ClassicGameTests : GameTest
         screen = Host.Run("ranking");
         Assert.Contains("Normal: 普通 02:05", screen);
         Assert.Contains("Hard: 困难 01:01", screen);
-        Assert.Contains("Easy: 简单 00:00", screen);
+        Assert.Contains("Easy: 简单   ( 无数据 )", screen);
     }
 
     [Fact]
@@ -92,6 +92,17 @@ public class ClassicGameTests : GameTest
         Host.Run($"select {blank / 9} {blank % 9}");
         Assert.Equal("7", Cell(Host.Run("input 7"), blank));
         Assert.Equal(7, SodokuModel.Model.QuestionNumMat[blank / 9, blank % 9]);
+        Assert.Equal(".", Cell(Host.Run("clear"), blank));
+        Assert.Equal(0, SodokuModel.Model.QuestionNumMat[blank / 9, blank % 9]);
+        Host.Run("input 7");
+
+        // Notes are not a given.
+        var noted = Blank();
+        Host.Run("pen");
+        Host.Run($"select {noted / 9} {noted % 9}");
+        Host.Run("input 1");
+        Assert.Equal("[18]", Cell(Host.Run("input 8"), noted));
+        Assert.Equal(0, SodokuModel.Model.QuestionNumMat[noted / 9, noted % 9]);
         Host.Run("back");
         var screen = Host.Run("scene game");
         Assert.Equal("7", Cell(screen, blank));
