@@ -24,8 +24,7 @@ public class FindGrid : MonoBehaviour
         List<MatOfPoint> contours = new List<MatOfPoint>();
         Mat hierarchy = new Mat();
         // A clone is passed because findContours can change its input image.
-        Mat dilated2 = dilated.clone();
-        findContours(dilated2, contours, hierarchy, RETR_TREE, CHAIN_APPROX_SIMPLE);
+        findContours(dilated.clone(), contours, hierarchy, RETR_TREE, CHAIN_APPROX_SIMPLE);
 
         // Pairs each contour with its hierarchy row: next, previous, first child, parent.
         IEnumerable<Tuple<MatOfPoint, double[]>> ziped = contours.Zip(hierarchy, (c, h) => new Tuple<MatOfPoint, double[]>(c, h));
@@ -45,34 +44,32 @@ public class FindGrid : MonoBehaviour
 
         // Cell size is estimated from the grid width, for example 450 px gives 50 px per cell.
         var cellWidth = GridRect.width / (double)9;
-        var oneCellArea = (double)Math.Pow(cellWidth, 2);
         //格子轮廓的筛选条件和小数点置顶轮廓查找方式是不同的
         //需要得到9*9的格子会有多少个轮廓
 
         IEnumerable<Tuple<MatOfPoint, double[], int>> indexWithContour = ziped.Select((ch, i) => new Tuple<MatOfPoint, double[], int>(ch.Item1, ch.Item2, i));
-        var contourArach = indexWithContour.Where(chi =>
+        var cellCandidates = indexWithContour.Where(chi =>
        {
-           var conlereaValue = contourArea(chi.Item1);
+           var area = contourArea(chi.Item1);
            var br = boundingRect(chi.Item1);
-           var a = (double)br.width / br.height;//如果宽高比不在0.8 和 1.3 这之间，那么就不是格子
-           var b = (double)br.height / br.width;
+           var widthToHeight = (double)br.width / br.height;//如果宽高比不在0.8 和 1.3 这之间，那么就不是格子
+           var heightToWidth = (double)br.height / br.width;
 
 
            // A cell candidate must be above 1% of a cell's area, under 90% of a cell's width and
            // height, roughly square, and strictly inside the grid box.
-           return conlereaValue > Math.Pow(cellWidth * 0.1, 2) && br.width < cellWidth * 0.9 && br.height < cellWidth * 0.9
-           && a < 1.3 && b < 1.3
+           return area > Math.Pow(cellWidth * 0.1, 2) && br.width < cellWidth * 0.9 && br.height < cellWidth * 0.9
+           && widthToHeight < 1.3 && heightToWidth < 1.3
            && br.tl().y > GridRect.tl().y && br.tl().x > GridRect.tl().x && br.br().y < GridRect.br().y && br.br().x < GridRect.br().x; ;
        });
 
-        var hiearrchyList = contourArach.Select(chi =>chi.Item3).ToList();
+        var candidateIndexes = cellCandidates.Select(chi =>chi.Item3).ToList();
 
         // Drops contours whose parent is itself a candidate, so a digit inside a cell is not
         // counted as another cell.
-        var noHierarchyContours = contourArach.Where(chi => !hiearrchyList.Contains((int)chi.Item2[3]));
+        var noHierarchyContours = cellCandidates.Where(chi => !candidateIndexes.Contains((int)chi.Item2[3]));
 
         contours = noHierarchyContours.Select(chi=>chi.Item1).ToList();
-        var hierarchyRows = noHierarchyContours.Select(chi => chi.Item2).ToList();
         //格子图片并且显示
 
         rgbaMat.BoundingRect(contours);
