@@ -32,10 +32,10 @@ public class KillerSudoku : MonoBehaviour
         var list = new List<Tuple<int,List<Tuple<int,int>>>>();
         foreach(System.Text.RegularExpressions.Match match in matches)
         {
-            var newO = GameObject.Instantiate(SubGroupPrefab);
-            newO.transform.SetParent(transform,false);
-            newO.transform.localPosition = new Vector3(-0.5f,-0.5f);
-            var line = newO.GetComponent<sumGroupLine>();
+            var cage = GameObject.Instantiate(SubGroupPrefab);
+            cage.transform.SetParent(transform,false);
+            cage.transform.localPosition = new Vector3(-0.5f,-0.5f);
+            var line = cage.GetComponent<sumGroupLine>();
             line.sumTxt.text =match.Groups[1].Value;
             var tuple = new Tuple<int,List<Tuple<int,int>>>(int.Parse(match.Groups[1].Value),new List<Tuple<int,int>>());
             foreach(System.Text.RegularExpressions.Capture capture in match.Groups[2].Captures)
@@ -61,32 +61,32 @@ public class KillerSudoku : MonoBehaviour
 
     void Start()
     {
-        var controller = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
-        if(controller.UnStopModel==null)
+        var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
+        if(data.UnStopModel==null)
         {
-            var puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle((int)controller.Difficulty);
+            var puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle((int)data.Difficulty);
             setupModel(puzzle);
         }
         else
         {
             // If the saved puzzle id is no longer found, a random puzzle of the saved difficulty
             // is loaded, but the saved progress is still applied to it.
-            var puzzle = AdventureManage.Db.GetKillerPuzzle(controller.KillerSudokuPuzzleId)??AdventureManage.Db.GetRandomOneKillerPuzzle((int)controller.Difficulty);
-            setupModel(puzzle,controller.UnStopModel);
+            var puzzle = AdventureManage.Db.GetKillerPuzzle(data.KillerSudokuPuzzleId)??AdventureManage.Db.GetRandomOneKillerPuzzle((int)data.Difficulty);
+            setupModel(puzzle,data.UnStopModel);
         }
-        this.DiffcultTitle.Name.text = GetDiffcultyName(controller.Difficulty);
+        this.DiffcultTitle.Name.text = GetDiffcultyName(data.Difficulty);
         initial(SodokuModel.Model);
     }
 
-    string GetDiffcultyName(DifficultyEnum nd)
+    string GetDiffcultyName(DifficultyEnum difficulty)
     {
         if(Singleton<LocalLanguageSetter>.Instance.IsCn)
         {
-            return nd.GetDesc();
+            return difficulty.GetDesc();
         }
         else
         {
-            return nd.ToString();
+            return difficulty.ToString();
         }
 
     }
@@ -105,22 +105,22 @@ public class KillerSudoku : MonoBehaviour
         // The advert plays on both branches before the new puzzle is picked.
         Singleton<Ad>.Instance.ShowAd(string.Empty);
         SQLite4Unity3d.KillerPuzzle puzzle;
-        var controller = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
+        var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
         if(MoreHarder)
         {
-            // Difficulty is capped at 5 going up, and ChangePuzzleMoreEasy floors it at 1.
-            puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle(Mathf.Min(5,(int)controller.Difficulty+1));
+            // Difficulty is capped at Extreme going up, and ChangePuzzleMoreEasy floors it at Easy.
+            puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle(Mathf.Min((int)DifficultyEnum.Extreme,(int)data.Difficulty+1));
         }
         else
         {
-            puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle((int)controller.Difficulty);
+            puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle((int)data.Difficulty);
         }
         changePuzzle(puzzle);
     }
     public void ChangePuzzleMoreEasy()
     {
-        var controller = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
-        var puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle(Mathf.Max(1,(int)controller.Difficulty-1));
+        var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
+        var puzzle = AdventureManage.Db.GetRandomOneKillerPuzzle(Mathf.Max((int)DifficultyEnum.Easy,(int)data.Difficulty-1));
         changePuzzle(puzzle);
     }
     void changePuzzle(SQLite4Unity3d.KillerPuzzle puzzle)
