@@ -357,7 +357,7 @@ public class UserInputManage : Singleton<UserInputManage>
         // The save slot depends on the active scene name; any other scene saves nothing.
         if (SceneManager.GetActiveScene().name == "KillerSudoku")
         {
-            var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData() as KillerSudokuSaveData;
+            var data = PlayerPrefHelper<KillerSudokuSaveData>.GetData();
             data.UnStopModel = model;
             data.KillerSudokuPuzzleId = model.KillerPuzzleID;
             data.Save();
@@ -365,7 +365,7 @@ public class UserInputManage : Singleton<UserInputManage>
         }
         else if (SceneManager.GetActiveScene().name == "game")
         {
-            var data = PlayerPrefHelper<SaveData>.GetData() as SaveData;
+            var data = PlayerPrefHelper<SaveData>.GetData();
             data.UnStopModel = model;
             data.Save();
         }

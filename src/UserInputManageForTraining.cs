@@ -17,9 +17,9 @@ public class UserInputManageForTraining : UserInputManage
 
         this.theInput = input;
 
-        var it = Singleton<GridInitial>.Instance as GridInitialForTraining;
+        var grid = Singleton<GridInitial>.Instance as GridInitialForTraining;
         // Answers only count on the marked cell; other cells fall through to the base input.
-        if (it.NeedSolveGridItemGameObject == this.currentSelectGridItem.gameObject)
+        if (grid.NeedSolveGridItemGameObject == this.currentSelectGridItem.gameObject)
         {
 
             // Compared as text, so the input must match the answer's digits exactly.
@@ -45,10 +45,10 @@ public class UserInputManageForTraining : UserInputManage
 
     public override void CheckAndProcessWin()
     {
-        var it = Singleton<GridInitial>.Instance as GridInitialForTraining;
+        var grid = Singleton<GridInitial>.Instance as GridInitialForTraining;
         // Locks input once the remembered input matches the answer. This does not call the base
         // win check.
-        if (it.NeedSolveGridItemGameObject == this.currentSelectGridItem.gameObject)
+        if (grid.NeedSolveGridItemGameObject == this.currentSelectGridItem.gameObject)
         {
             if (Singleton<TrainingManage>.Instance.CurrentTrainingData.Answer.ToString() == this.theInput)
             {

@@ -143,20 +143,20 @@ public class UserInputManageSudokuMaker:Singleton<UserInputManageSudokuMaker>
             var inputBtnTrans = InputButtonsRoot.transform.GetChild(i);
             if (!inputBtnTrans.CompareTag("Input_NumBtn")) continue;
 
-            var asyIsShow = inputBtnTrans.GetComponent<ButtonEx>();
-            if (asyIsShow == null)
+            var btn = inputBtnTrans.GetComponent<ButtonEx>();
+            if (btn == null)
             {
-                asyIsShow = inputBtnTrans.GetComponentInChildren<ButtonEx>();
+                btn = inputBtnTrans.GetComponentInChildren<ButtonEx>();
             }
-            var img = asyIsShow.GetComponentInChildren<Image>();
+            var img = btn.GetComponentInChildren<Image>();
             img.color = Singleton<Styles>.Instance.InputBtnNormalColor;
         }
         // Child indices here assume digits 1 to 9 sit at children 0 to 8, even though the reset
         // loop above skips children without the Input_NumBtn tag.
         foreach (var val in value.ToArray())
         {
-            var val2 = val - '0' - 1;
-            var btnTrans = InputButtonsRoot.transform.GetChild(val2);
+            var btnIndex = val - '0' - 1;
+            var btnTrans = InputButtonsRoot.transform.GetChild(btnIndex);
             var actionBtn = btnTrans.GetComponent<ButtonEx>();
             if (actionBtn == null)
             {
