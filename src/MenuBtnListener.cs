@@ -25,8 +25,8 @@ public class MenuBtnListener : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            // Mode 0 is passed on each back press before any other handling.
-            RenderChangingDetecter.Instance.RenderingChange(0);
+            // Low is passed on each back press before any other handling.
+            RenderChangingDetecter.Instance.RenderingChange((int)CameraRenderReflashMode.Low);
 
             //如果有某个对话窗口开着，那么直接关掉对应窗口
             foreach (var window in FirstHideWindows)
