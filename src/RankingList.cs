@@ -15,7 +15,6 @@ public class RankingList : MonoBehaviour
     void OnEnable()
     {
         var ds = SQLite4Unity3d.DataService.GetService();
-        var lis = ds.GetPlayHisMinUsedTime();
         foreach (var item in Records)
         {
             var d = (DifficultyEnum)Enum.Parse(typeof(DifficultyEnum), item.name);

@@ -191,8 +191,7 @@ public class ShowTipsWorker : MonoBehaviour
         Vector2 localcoord;//参照物为root
         RectTransformUtility.ScreenPointToLocalPointInRectangle(this.root, t.position, null, out localcoord);
         // E.g. a local (0,0) in a 900x900 root becomes (450,450).
-        Vector2 revise = localcoord + new Vector2(this.root.rect.width / 2, this.root.rect.height / 2);
-        return revise;
+        return localcoord + new Vector2(this.root.rect.width / 2, this.root.rect.height / 2);
     }
 
     public virtual void TargetItemProcessing(int answer)

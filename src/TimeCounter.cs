@@ -51,8 +51,7 @@ public class TimeCounter : Singleton<TimeCounter>
     /// <returns></returns>
     public float GetCounter()
     {
-        var usedtime = Time.realtimeSinceStartup - startTime;
-        return usedtime;
+        return Time.realtimeSinceStartup - startTime;
     }
 
     /// <summary>

@@ -61,12 +61,10 @@ public class TrainingManage : Singleton<TrainingManage>
     /// <returns></returns>
     public TrainingData GetTrainingData_rec()
     {
-        TextAsset ua = null;
-
         // Lesson assets are named "category_child", e.g. "2_3".
-        ua = this.loadModelJson(this.crtCategoryIndexBase1 + "_" + this.crtChildIndexBase1);
+        var lessonAsset = this.loadModelJson(this.crtCategoryIndexBase1 + "_" + this.crtChildIndexBase1);
 
-        if (ua == null)
+        if (lessonAsset == null)
         {
             // A missing first child means the category does not exist, which ends the search with
             // null. A missing later child moves on to the next category.
@@ -101,7 +99,7 @@ public class TrainingManage : Singleton<TrainingManage>
 
         // A single TrainingData on the first child is reused and overwritten for every lesson.
         var TrainingDataComponent = this.transform.GetChild(0).GetComponent<TrainingData>();
-        TrainingDataComponent.Model = MyJSON.FromMyJson<TrainningQuestionDataModel>(ua.text);
+        TrainingDataComponent.Model = MyJSON.FromMyJson<TrainningQuestionDataModel>(lessonAsset.text);
         TrainingDataComponent.Initial();
         this.CurrentTrainingData = TrainingDataComponent;
         return TrainingDataComponent;

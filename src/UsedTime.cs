@@ -14,17 +14,17 @@ public class UsedTime : MonoBehaviour
         var t = Singleton<TimeCounter>.Instance.GetCounter();
         int min = (int)t / 60;
         int s = (int)t % 60;
-        string hei = string.Empty;
+        string label = string.Empty;
         if (Singleton<LocalLanguageSetter>.Instance.IsCn)
         {
-            hei += "耗时 ";
+            label += "耗时 ";
         }
         else
         {
-            hei += "used time ";
+            label += "used time ";
         }
         // D2 pads minutes and seconds, e.g. 65 seconds is "01:05".
-        TimeText.text = hei + string.Format("{0:D2}:{1:D2}", min, s);
+        TimeText.text = label + string.Format("{0:D2}:{1:D2}", min, s);
 
         var sd = PlayerPrefHelper<SaveData>.GetData();
         var CurrentDifficulty = sd.Difficulty;
@@ -35,10 +35,8 @@ public class UsedTime : MonoBehaviour
         {
             if (h.PuzzleDiffcult == (int)CurrentDifficulty)
             {
-                var r = false;
                 // Strictly less than the stored minimum; a tie does not count as a new record.
-                r = h.UsedTime > t;
-                if (r)
+                if (h.UsedTime > t)
                 {
                     if (Singleton<LocalLanguageSetter>.Instance.IsCn)
                     {

@@ -10,9 +10,7 @@ public class VersionUpdater : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int w = PlayerPrefs.GetInt("Updated", 0);
-
-        if (w==0)
+        if (PlayerPrefs.GetInt("Updated", 0)==0)
         {
             PlayerPrefHelper<SaveData>.Clear();
 

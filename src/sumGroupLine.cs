@@ -61,8 +61,7 @@ public class sumGroupLine : MonoBehaviour
     {
         var iBox = Mathf.Floor(c / 3);
         var iJC = c % 3;
-        var cellPos = _boundThickness + iBox * _bigSharpThickness + (iBox * 2 + iJC) * _smallSharpThickness + c * cellWidth;
-        return cellPos;
+        return _boundThickness + iBox * _bigSharpThickness + (iBox * 2 + iJC) * _smallSharpThickness + c * cellWidth;
     }
     /// <summary>
     /// Corner order (x0,y0), (x1,y0), (x1,y1), (x0,y1) must match the order in shinkCellUVPos.
@@ -185,8 +184,7 @@ public class sumGroupLine : MonoBehaviour
                 shinkTargetIndex = i;
             }
         }
-        var shinkTarget = shinkTo[shinkTargetIndex];
-        return shinkTarget;
+        return shinkTo[shinkTargetIndex];
     }
     /// <summary>
     /// Content holds every corner in one grid bucket, and Index is its column in the grid.
