@@ -99,7 +99,7 @@ public class TrainingManage : Singleton<TrainingManage>
 
         // A single TrainingData on the first child is reused and overwritten for every lesson.
         var TrainingDataComponent = this.transform.GetChild(0).GetComponent<TrainingData>();
-        TrainingDataComponent.Model = MyJSON.FromMyJson<TrainningQuestionDataModel>(lessonAsset.text);
+        TrainingDataComponent.Model = JsonUtility.FromJson<TrainningQuestionDataModel>(lessonAsset.text);
         TrainingDataComponent.Initial();
         this.CurrentTrainingData = TrainingDataComponent;
         return TrainingDataComponent;

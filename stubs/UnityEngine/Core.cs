@@ -158,6 +158,12 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
     }
 
+    /// <summary>Reads JSON into an object's public fields, matched by name.</summary>
+    public static class JsonUtility
+    {
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
+    }
+
     public class HideInInspectorAttribute : Attribute { }
     public class ExecuteInEditModeAttribute : Attribute { }
 
