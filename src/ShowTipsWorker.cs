@@ -77,7 +77,7 @@ public class ShowTipsWorker : MonoBehaviour
         // Copies the material so each step's shader settings do not change the shared material or
         // other steps.
         var m = new Material(img.material);
-        var oripos = getScreenPosition(TargetItem.transform as RectTransform);
+        var oripos = getScreenPosition(TargetItem);
         // Positions are normalised to 0..1 of the root rect; e.g. x 300 in a 900-wide root gives
         // 0.333.
         var pos = new Vector4(oripos.x / rootWidth, oripos.y / rootHeight);
