@@ -60,8 +60,8 @@ public class sumGroupLine : MonoBehaviour
     float mapCellStartPos(float c, float cellWidth)
     {
         var iBox = Mathf.Floor(c / 3);
-        var iJC = c % 3;
-        return _boundThickness + iBox * _bigSharpThickness + (iBox * 2 + iJC) * _smallSharpThickness + c * cellWidth;
+        var iInBox = c % 3;
+        return _boundThickness + iBox * _bigSharpThickness + (iBox * 2 + iInBox) * _smallSharpThickness + c * cellWidth;
     }
     /// <summary>
     /// Corner order (x0,y0), (x1,y0), (x1,y1), (x0,y1) must match the order in shinkCellUVPos.
@@ -77,7 +77,7 @@ public class sumGroupLine : MonoBehaviour
     List<Vector2> genPositions()
     {
         // Used as the bucket width when turning a truncated x key into a column index.
-        float _PenW = cellWidth * 10;
+        float bucketWidth = cellWidth * 10;
 
         List<Vector2> uvs = new List<Vector2>();
         // Each corner is mapped to the first cell that produced it, and that cell later decides
@@ -107,7 +107,7 @@ public class sumGroupLine : MonoBehaviour
             foreach (var calumn in orderedCalumns) {
                 SumGroupPoint item = new SumGroupPoint();
                 item.Content = calumn.ToList();
-                item.Index = calumn.Key / (int)_PenW;
+                item.Index = calumn.Key / (int)bucketWidth;
                 sumGroupPoints.Add(item);
                 maxCalumnIndex = Math.Max(item.Index, maxCalumnIndex);
             }
