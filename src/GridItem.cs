@@ -40,8 +40,9 @@ public class GridItem : MonoBehaviour
     /// </summary>
     public void SetInputMode()
     {
+        var maker = FindObjectOfType<UserInputManageSudokuMaker>();
         var inputManage = FindObjectOfType<UserInputManage>();
-        isMarkMode = inputManage != null && inputManage.IsLockInMarkState;
+        isMarkMode = maker != null ? maker.IsLockInMarkState : inputManage != null && inputManage.IsLockInMarkState;
     }
 
     /// <summary>

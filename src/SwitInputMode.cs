@@ -21,6 +21,12 @@ public class SwitInputMode : MonoBehaviour
     /// </summary>
     public void SwitchInputMode()
     {
+        var maker = FindObjectOfType<UserInputManageSudokuMaker>();
+        if (maker != null)
+        {
+            SwitchInputMode(!maker.IsLockInMarkState);
+            return;
+        }
         Singleton<UserInputManage>.Instance.IsLockInMarkState = !Singleton<UserInputManage>.Instance.IsLockInMarkState;
         Singleton<UserInputManage>.Instance.ChangeInputNumButtonsMode(Singleton<UserInputManage>.Instance.IsLockInMarkState);
         if(Singleton<UserInputManage>.Instance.IsLockInMarkState)
@@ -37,8 +43,17 @@ public class SwitInputMode : MonoBehaviour
     /// </summary>
     public void SwitchInputMode(bool InMarkMode)
     {
-        Singleton<UserInputManage>.Instance.IsLockInMarkState = InMarkMode;
-        Singleton<UserInputManage>.Instance.ChangeInputNumButtonsMode(InMarkMode);
+        var maker = FindObjectOfType<UserInputManageSudokuMaker>();
+        if (maker != null)
+        {
+            maker.IsLockInMarkState = InMarkMode;
+            maker.ChangeInputNumButtonsMode(InMarkMode);
+        }
+        else
+        {
+            Singleton<UserInputManage>.Instance.IsLockInMarkState = InMarkMode;
+            Singleton<UserInputManage>.Instance.ChangeInputNumButtonsMode(InMarkMode);
+        }
         if (InMarkMode)
         {
             Pen.color = MarkModePenColor;

@@ -98,8 +98,10 @@ public class ClassicGameTests : GameTest
 
         // Notes are not a given.
         var noted = Blank();
-        Host.Run("pen");
         Host.Run($"select {noted / 9} {noted % 9}");
+        var pen = Host.Run("pen");
+        Assert.Contains("pen: notes", pen);
+        Assert.DoesNotContain("error", pen);
         Host.Run("input 1");
         Assert.Equal("[18]", Cell(Host.Run("input 8"), noted));
         Assert.Equal(0, SodokuModel.Model.QuestionNumMat[noted / 9, noted % 9]);
